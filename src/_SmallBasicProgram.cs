@@ -30,17 +30,17 @@ sealed class _SmallBasicProgram
 		z = (Microsoft.SmallBasic.Library.Primitive)(0m);
 		SmallBasicEV3Extension.Motor.ResetCount((Microsoft.SmallBasic.Library.Primitive)("BC"));
 		// The loop keeps driving while the average of the B and C counts stays under 42 and sensor
-		// 2 does not read exactly black. For example, counts of 40 and 44 average to 42, which
+		// 2 reads above black. For example, counts of 40 and 44 average to 42, which
 		// ends the loop.
 		while (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(Microsoft.SmallBasic.Library.Primitive.op_And(((SmallBasicEV3Extension.Motor.GetCount((Microsoft.SmallBasic.Library.Primitive)("B")) + SmallBasicEV3Extension.Motor.GetCount((Microsoft.SmallBasic.Library.Primitive)("c"))) / (Microsoft.SmallBasic.Library.Primitive)(2m) < (Microsoft.SmallBasic.Library.Primitive)(42m)),
-		SmallBasicEV3Extension.Sensor.ReadPercent((Microsoft.SmallBasic.Library.Primitive)(2m)) != black))
+		SmallBasicEV3Extension.Sensor.ReadPercent((Microsoft.SmallBasic.Library.Primitive)(2m)) > black))
 		)
 		{
-			// Each pass re-issues the synchronised start. B is inverted, so the opposite signs on
-			// B and C give the same physical direction.
+			// Each pass re-issues the synchronised start. B is inverted, so equal signs on B and C
+			// drive straight ahead.
 			SmallBasicEV3Extension.Motor.StartSync((Microsoft.SmallBasic.Library.Primitive)("bc"),
 			(Microsoft.SmallBasic.Library.Primitive)(20m),
-			-(Microsoft.SmallBasic.Library.Primitive)(20m));
+			(Microsoft.SmallBasic.Library.Primitive)(20m));
 		}
 		SmallBasicEV3Extension.Motor.Stop((Microsoft.SmallBasic.Library.Primitive)("BC"),
 		(Microsoft.SmallBasic.Library.Primitive)("false"));

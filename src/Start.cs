@@ -1,0 +1,1 @@
+_SmallBasicProgram._Main();
