@@ -64,7 +64,7 @@ sealed class _SmallBasicProgram
 		// scales it into a power correction split in opposite directions across the two motors.
 		// For example, with readings 40 and 20, u is 20 and the correction is 14, so C gets 16 and
 		// B gets 44.
-		u = SmallBasicEV3Extension.Sensor.ReadPercent((Microsoft.SmallBasic.Library.Primitive)(2m)) - (Microsoft.SmallBasic.Library.Primitive)(SmallBasicEV3Extension.Sensor.ReadPercent((Microsoft.SmallBasic.Library.Primitive)(3m)));
+		u = SmallBasicEV3Extension.Sensor.ReadPercent((Microsoft.SmallBasic.Library.Primitive)(2m)) - SmallBasicEV3Extension.Sensor.ReadPercent((Microsoft.SmallBasic.Library.Primitive)(3m));
 		SmallBasicEV3Extension.Motor.StartPower((Microsoft.SmallBasic.Library.Primitive)("C"),
 		v - u * k);
 		SmallBasicEV3Extension.Motor.StartPower((Microsoft.SmallBasic.Library.Primitive)("B"),
